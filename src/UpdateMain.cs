@@ -16,7 +16,6 @@ namespace AutoUpdate
         public UpdateMain()
         {
             Text = "自动更新";
-            StartPosition = FormStartPosition.CenterScreen;
             lblInfo.Dock = DockStyle.Fill;
             lblInfo.Text = "正在更新，请稍候……";
             Controls.Add(lblInfo);
@@ -33,9 +32,10 @@ namespace AutoUpdate
             {
                 foreach (string file in Directory.GetFiles(Path.Combine(dir, ConfigurationManager.AppSettings["UpdatePath"])))
                 {
-                    lblInfo.Text = "正在复制：" + Path.GetFileName(file);
+                    string name = Path.GetFileName(file);
+                    lblInfo.Text = "正在复制：" + name;
                     Application.DoEvents();
-                    File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+                    File.Copy(file, Path.Combine(dir, name), true);
                 }
             }
             catch (Exception ex)
