@@ -15,13 +15,13 @@ namespace AutoUpdate
         {
             // The process list includes this instance, so a count of 1 is just ourselves; only a
             // second "AutoUpd" process blocks startup.
-            if (ExeCheck1() > 1)
+            if (SelfProcessCount() > 1)
             {
                 MessageBox.Show("系统已经打开，禁止重复运行 ！", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 Application.Exit();
                 return;
             }
-            if (ExeCheck2() > 0)
+            if (MainAppProcessCount() > 0)
             {
                 // Gives the still-running main application five seconds to exit before the update
                 // window opens; there is no wait if it is not running.
@@ -34,7 +34,7 @@ namespace AutoUpdate
         /// <summary>
         /// 检测AutoUpd.exe这个进程是否重复运行
         /// </summary>
-        private static int ExeCheck1()
+        private static int SelfProcessCount()
         {
             Process[] PS = Process.GetProcesses();
             int SameNameCount = 0;
@@ -55,7 +55,7 @@ namespace AutoUpdate
         /// <summary>
         /// 检测主程序是否运行中
         /// </summary>
-        private static int ExeCheck2()
+        private static int MainAppProcessCount()
         {
             Process[] PS = Process.GetProcesses();
             int SameNameCount = 0;
